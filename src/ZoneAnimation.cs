@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Starts a looping zone animation by setting the trigger named after the chosen type.
+/// </summary>
+public class ZoneAnimation : MonoBehaviour
+{
+    [Header("References")]
+    [SerializeField] private Animator animator;
+    
+    [Header("Settings")]
+    [SerializeField] private ZoneAnimationType animationType;
+
+    private void Start()
+    {
+        StartAnimationLoop();
+    }
+
+    private void StartAnimationLoop()
+    {
+        // Types without a case stay at the sentinel and only log a warning.
+        string animationType = "Default";
+        switch (this.animationType)
+        {
+            case (ZoneAnimationType.Horizontal):
+                animationType = "Horizontal";
+                break;
+            case (ZoneAnimationType.Vertical):
+                animationType = "Vertical";
+                break;
+            case (ZoneAnimationType.HorizontalMild):
+                animationType = "HorizontalMild";
+                break;
+            case (ZoneAnimationType.VerticalMild):
+                animationType = "VerticalMild";
+                break;
+        }
+
+        if (animationType == "Default")
+        {
+            Debug.LogWarning("No zone animation type selected for " + name + "!");
+            return;
+        }
+        
+        // The trigger name must match a trigger in the animator exactly.
+        animator.SetTrigger(animationType);
+    }
+}
