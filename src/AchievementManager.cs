@@ -389,5 +389,15 @@ public enum AchievementName
     Sharpshooter = 4,
     SportsEnthusiast = 5,
     Demolisher = 6,
-    Menace = 7
+    Menace = 7,
+    PogoJumper = 8,
+    BornToFly = 9,
+    LavaKing = 10,
+    Hacker = 11,
+    Pathfinder = 12,
+    SlipperyFish = 13,
+    PitLover = 14,
+    Lawbreaker = 15,
+    SushiRoll = 16,
+    Comet = 17
 }

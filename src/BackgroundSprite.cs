@@ -36,3 +36,13 @@ public class BackgroundSprite : MonoBehaviour
         animator.SetTrigger(spriteSizeTrigger);
     }
 }
+
+/// <summary>
+/// The size of a background sprite, which picks its stretch animation.
+/// </summary>
+public enum SpriteSize
+{
+    Small,
+    Medium,
+    Big
+}

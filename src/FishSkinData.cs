@@ -14,3 +14,13 @@ public class FishSkinData : ScriptableObject
     public FishUnlockType unlockType;
     public int unlockRequirement;
 }
+
+/// <summary>
+/// What a skin needs to be unlocked. The first skin needs nothing.
+/// </summary>
+public enum FishUnlockType
+{
+    Default,
+    Pearls,
+    Secrets
+}

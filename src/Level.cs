@@ -36,3 +36,15 @@ public class Level : MonoBehaviour
             JumpCount.instance.OnLevelChanged(this);
     }
 }
+
+/// <summary>
+/// The kind of a level, which sets its music and colour. Menu is for the menu scene.
+/// </summary>
+public enum LevelType
+{
+    Aquarium,
+    Sewers,
+    Hell,
+    Secret,
+    Menu
+}

@@ -5,7 +5,7 @@ using TMPro;
 /// A level-select button that shows completion shell and secret pearl state. A boss button is also
 /// gated by the number of levels finished on its page.
 /// </summary>
-public class LevelButton : MenuButton
+public class LevelButton : MenuButton, IClickable
 {
     [Header("Level Button References")]
     [SerializeField] private GameObject progressDisplay;
@@ -126,5 +126,13 @@ public class LevelButton : MenuButton
         {
             bossUnlockDisplay.enabled = false;
         }
+    }
+
+    /// <summary>
+    /// A click through PlayerCursor presses the button as the menu controls do.
+    /// </summary>
+    public void OnLevelButtonClicked()
+    {
+        OnButtonPress();
     }
 }

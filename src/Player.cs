@@ -407,3 +407,18 @@ public class Player : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// The kind of fish a player is, one per skin, plus the ghost of the secret levels.
+/// </summary>
+public enum FishType
+{
+    Fly,
+    Puffin,
+    Ghost,
+    Willy,
+    Dr0n,
+    Scale,
+    Tenni,
+    Questi
+}

@@ -46,3 +46,15 @@ public class ZoneAnimation : MonoBehaviour
         animator.SetTrigger(animationType);
     }
 }
+
+/// <summary>
+/// The looping animation of a zone. None plays nothing.
+/// </summary>
+public enum ZoneAnimationType
+{
+    None,
+    Horizontal,
+    Vertical,
+    HorizontalMild,
+    VerticalMild
+}
