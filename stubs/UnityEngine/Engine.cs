@@ -306,7 +306,7 @@ namespace UnityEngine
                 }
                 return newList;
             }
-            if ((value.GetType().Attributes & TypeAttributes.Serializable) != 0 && !(value is Delegate))
+            if (value.GetType().IsDefined(typeof(SerializableAttribute), false) && !(value is Delegate))
             {
                 object newValue = Activator.CreateInstance(value.GetType(), true);
                 copies[value] = newValue;
@@ -539,7 +539,7 @@ namespace UnityEngine
                 startedAny = false;
                 foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.awoken && !b.started && b.isActiveAndEnabled && !IsDestroying(b)).ToList())
                 {
-                    if (!behaviour.started && behaviour)
+                    if (!behaviour.started && behaviour && behaviour.isActiveAndEnabled)
                     {
                         behaviour.started = true;
                         startedAny = true;

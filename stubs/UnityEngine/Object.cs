@@ -149,6 +149,8 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponents<T>() => components.OfType<T>().Where(c => (c as Component)).ToArray();
+
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && c);
 
         public T GetComponentInParent<T>()
