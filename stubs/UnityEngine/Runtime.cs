@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             get
             {
-                string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DefaultCompany", "Game");
+                string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "DefaultCompany", "Game");
                 Directory.CreateDirectory(path);
                 return path;
             }
