@@ -57,31 +57,6 @@ internal static class LevelPieces
     }
 
     /// <summary>
-    /// Hazards and zones for a few plain levels of collection 2 (1..6 Sewers, 7..12 Hell).
-    /// </summary>
-    public static void AddDepths(int number, GameObject level)
-    {
-        switch (number)
-        {
-            case 1:
-                Water(level, "Water", 3, 1);
-                Hazard(level, "Spike", 5, -0.5f, "isSpike");
-                break;
-            case 2:
-                Gravity(level, "Gravity", 4, 1);
-                Hazard(level, "Pit", 6, -4, "isPit");
-                break;
-            case 7:
-                Hazard(level, "Lava", 4, -0.5f, "isSpike");
-                Hazard(level, "Pit", 6, -4, "isPit");
-                break;
-            case 8:
-                KeyAndLock(level, "Firewall");
-                break;
-        }
-    }
-
-    /// <summary>
     /// Level 1's dressing: a stretching background sprite, a backdrop that resets its colour and
     /// follows the camera by half, a propeller with a sign held upright, bubbles sized by area, a
     /// waterfall heard by distance, a radio at music volume, a current and the tutorial fish.

@@ -28,10 +28,6 @@ internal static class Levels
         {
             LevelPieces.Add(i + 1, aquarium.levels[i]);
         }
-        for (int i = 0; i < depths.LevelCount; i++)
-        {
-            LevelPieces.AddDepths(i + 1, depths.levels[i]);
-        }
     }
 
     private static LevelCollection Collection(string name, System.Collections.Generic.IEnumerable<GameObject> levels)
