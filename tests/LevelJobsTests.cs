@@ -92,6 +92,18 @@ public class LevelJobsTests
     }
 
     [Fact]
+    public void TenSecondsInTheAirOfTheZeroGravityLevelEarnBornToFly()
+    {
+        using Session session = Start();
+        string output = session.Play(Open(11, "wait 8.5", "show", "wait 1.5"));
+
+        int shown = output.IndexOf("> show\n");
+
+        Assert.Contains("scale 0.85", output);
+        Assert.True(output.IndexOf("achievement: BornToFly") > shown, "BornToFly after about ten seconds, not before");
+    }
+
+    [Fact]
     public void RestartRespawnsThePlayerAndBringsBackCounterPearlKeysAndLock()
     {
         using Session session = Start();
