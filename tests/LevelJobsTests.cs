@@ -1,7 +1,7 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Rules;
 
 /// <summary>
 /// Jobs 10 to 20 of jobs.md, played from the menu with typed commands on a save that has every
@@ -22,31 +22,9 @@ public class LevelJobsTests
     }
 
     /// <summary>
-    /// Play, then level N of the selection (13 and on: the second page), then the given commands.
+    /// Level N of the selection (13 and on: the second page), then the given commands.
     /// </summary>
-    private static string[] Open(int level, params string[] then)
-    {
-        List<string> commands = new List<string> { "press Submit", "wait 0.1" };
-        if (level > 12)
-        {
-            commands.AddRange(Move("Horizontal 1"));
-            level -= 12;
-        }
-        commands.AddRange(Move("Vertical -1"));
-        for (int i = 0; i < (level - 1) % 4; i++)
-        {
-            commands.AddRange(Move("Horizontal 1"));
-        }
-        for (int i = 0; i < (level - 1) / 4; i++)
-        {
-            commands.AddRange(Move("Vertical -1"));
-        }
-        commands.Add("press Submit");
-        commands.Add("wait 1.5");
-        return commands.Concat(then).ToArray();
-    }
-
-    private static string[] Move(string axis) => new[] { "axis " + axis, "axis " + axis.Split(' ')[0] + " 0" };
+    private static string[] Open(int level, params string[] then) => Cmd(ToLevel((level - 1) % 12 + 1, (level - 1) / 12), then);
 
     /// <summary>
     /// What was printed from the last typing of that command, up to the first typing of the other.

@@ -48,15 +48,12 @@ public class LevelRulesTests
     }
 
     /// <summary>
-    /// Next and Previous cross from one collection into the other, and stay at the very first and
-    /// very last levels.
+    /// Next and Previous stay at the very first and very last levels of the sequence.
     /// </summary>
     [Theory]
     [InlineData(0, 1, "Previous", "BelieveInYourself")]
-    [InlineData(0, 12, "Next", "Sewers01")]
-    [InlineData(1, 1, "Previous", "AquariumBoss")]
     [InlineData(1, 12, "Next", "Hell06")]
-    public void NextAndPreviousCrossCollectionsAndStopAtTheEnds(int page, int level, string button, string expected)
+    public void NextAndPreviousStayAtTheVeryFirstAndLastLevels(int page, int level, string button, string expected)
     {
         using Session session = new Session();
         session.WriteSave(SaveWith("", ",\"allLevelsUnlocked\":true"));

@@ -1,34 +1,17 @@
 using System.Linq;
 using Xunit;
+using static Rules;
 
 /// <summary>
 /// Jobs 1 to 8: the menu, driven with the commands a player types.
 /// </summary>
 public class MenuJobsTests
 {
-    private static readonly string[] Up = { "axis Vertical 1", "axis Vertical 0" };
-    private static readonly string[] Down = { "axis Vertical -1", "axis Vertical 0" };
-    private static readonly string[] Right = { "axis Horizontal 1", "axis Horizontal 0" };
-    private static readonly string[] Left = { "axis Horizontal -1", "axis Horizontal 0" };
+    private static readonly string[] Up = Step("Vertical", 1, 1);
+    private static readonly string[] Down = Step("Vertical", -1, 1);
+    private static readonly string[] Right = Step("Horizontal", 1, 1);
+    private static readonly string[] Left = Step("Horizontal", -1, 1);
     private static readonly string[] Press = { "press Submit", "wait 0.1" };
-
-    private static string Level(string id, int state, int secret = 0)
-    {
-        return $"{{\"levelState\":{state},\"secretState\":{secret},\"levelID\":\"{id}\"}}";
-    }
-
-    private static string SaveWith(string settings, params string[] levels)
-    {
-        return $"{{\"levelDatas\":[{string.Join(",", levels)}],\"settings\":{{{settings}}}}}";
-    }
-
-    /// <summary>
-    /// What each show command printed, in order.
-    /// </summary>
-    private static string[] Shows(string output)
-    {
-        return output.Split("\n> show").Skip(1).ToArray();
-    }
 
     [Fact]
     public void FirstLaunchOpensSettingsLaterLaunchesTheMainPageWithTheSavedSettingsAndADamagedSaveFallsBackToDefaults()
@@ -42,8 +25,8 @@ public class MenuJobsTests
         Assert.Contains("camera RGBA(0.05, 0.1, 0.2, 1)", Session.Shown(output, "MainCamera"));
 
         using Session later = new Session();
-        later.WriteSave(SaveWith("\"musicVolume\":0.7,\"sfxVolume\":0.3,\"fullscreen\":false,\"screenWidth\":1280,\"screenHeight\":720,\"firstLaunch\":false",
-            Level("BelieveInYourself", 1)));
+        later.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 1),
+            ",\"musicVolume\":0.7,\"sfxVolume\":0.3,\"fullscreen\":false,\"screenWidth\":1280,\"screenHeight\":720"));
         output = later.Play("show");
 
         Assert.StartsWith("MainPage | animator Open", Session.Shown(output, "MainPage"));
@@ -66,7 +49,7 @@ public class MenuJobsTests
     public void VerticalWrapsSettingsPagesPageBothWaysEscapeReturnsToTheMainPageAndQuitEndsTheGame()
     {
         using Session session = new Session();
-        session.WriteSave(SaveWith("\"firstLaunch\":false", Level("BelieveInYourself", 1)));
+        session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 1)));
         string output = session.Play(new[] { Up, new[] { "show Quit" }, Up, Press, Up, Right, new[] { "show Settings2" },
             Up, Left, new[] { "show Settings1", "press Escape", "show MainPage" }, Up, new[] { "press Submit", "show MenuController" } }
             .SelectMany(c => c).ToArray());
@@ -84,7 +67,7 @@ public class MenuJobsTests
     public void LevelSelectionShowsTheSaveLocksTheNextPageUntilTheBossNamesTheLevelAndOpensItInGame()
     {
         using Session session = new Session();
-        session.WriteSave(SaveWith("\"firstLaunch\":false", Level("BelieveInYourself", 2), Level("FloorIsLava", 1, 2)));
+        session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 2) + "," + Records(new[] { "FloorIsLava" }, 1, 2)));
         string output = session.Play(new[] { Press, new[] { "show Level2", "show Level12" }, Right, new[] { "show LevelSelection" },
             Left, Down, Right, new[] { "show SecretCount", "press Submit", "show Transition", "wait 0.6", "show FloorIsLava" } }
             .SelectMany(c => c).ToArray());
@@ -118,7 +101,7 @@ public class MenuJobsTests
     public void SettingsChangeLanguageVolumesVideoAndTogglesAndDeleteProgressErasesAfterItsStepsWithAFlash()
     {
         using Session session = new Session();
-        session.WriteSave(SaveWith("\"firstLaunch\":true", Level("BelieveInYourself", 2)));
+        session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 2), ",\"firstLaunch\":true"));
         string output = session.Play(new[]
         {
             Right, Down, Right, Down, Left, Down, Right, Down, Press, new[] { "show Settings1", "show MusicPlayer", "show SFXPlayer" },
@@ -151,7 +134,7 @@ public class MenuJobsTests
     {
         string[] ids = { "BelieveInYourself", "FloorIsLava", "LaserAlarm", "TrialOfCunning", "UpsideDown", "LaunchPad", "Treasures", "Fishball" };
         using Session session = new Session();
-        session.WriteSave(SaveWith("\"firstLaunch\":false", ids.Select(id => Level(id, 2)).ToArray()));
+        session.WriteSave(SaveWith(Records(ids, 2)));
         string output = session.Play(new[]
         {
             Down, Press, Right, new[] { "wait 1.8", "show Skins", "wait 3.6", "show Puffin" }, Right, new[] { "show Skins", "press Cancel", "wait 0.1" },
@@ -176,7 +159,7 @@ public class MenuJobsTests
     public void CreditsPageEachWayAndHideTheDisplaysPastTheLastCredit()
     {
         using Session session = new Session();
-        session.WriteSave(SaveWith("\"firstLaunch\":false", Level("BelieveInYourself", 1)));
+        session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 1)));
         string output = session.Play(new[]
         {
             Down, Down, Press, new[] { "show Credits" }, Right, new[] { "show Credits" }, Right, new[] { "show Credits" }, Left, new[] { "show Credits" }
@@ -199,7 +182,7 @@ public class MenuJobsTests
     public void ControlIconsSwitchTogetherEveryThreeSecondsWithASoundAndTheButtonDisplayCycles()
     {
         using Session session = new Session();
-        session.WriteSave(SaveWith("\"firstLaunch\":false", Level("BelieveInYourself", 1)));
+        session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 1)));
         string output = session.Play(new[]
         {
             Up, Up, Up, new[] { "press Submit", "wait 0.1", "show Controls", "wait 1.4", "show ButtonDisplay", "wait 1", "show Controls", "show SFXPlayer",

@@ -82,25 +82,6 @@ public class MenuRulesTests
     }
 
     /// <summary>
-    /// 3 credits on 2 displays: page 2 shows the third and hides the other display; paging wraps
-    /// both ways.
-    /// </summary>
-    [Fact]
-    public void CreditsPagesWrapAndHideDisplaysPastTheLastCredit()
-    {
-        using Session session = new Session();
-        session.WriteSave(SaveWith());
-
-        string output = session.Play(Cmd(Step("Vertical", -1, 2), "press Submit", "wait 0.1", "show Credits",
-            Step("Horizontal", 1, 1), "show Credits", Step("Horizontal", 1, 1), "show Credits", Step("Horizontal", -1, 1), "show Credits"));
-
-        string[] page1 = { "text \"Programming\"", "text \"Art\"" };
-        string[] page2 = { "text \"Music\"", "text \"Art\" (off)" };
-        string[][] shown = Shows(output).Select(s => s.Split('\n').Where(l => l.Contains("CreditText")).Select(l => l.Split(" | ")[1].Trim()).ToArray()).ToArray();
-        Assert.Equal(new[] { page1, page2, page1, page2 }, shown);
-    }
-
-    /// <summary>
     /// Volumes step 0.05 and stop at 0 and 1, on the display and the player.
     /// </summary>
     [Theory]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// Typed command lists, saves and readings of the shown screen that the rules tests share.
+/// Typed command lists, saves and readings of the shown screen that the tests share.
 /// </summary>
 public static class Rules
 {
