@@ -5,8 +5,7 @@ using UnityEngine.Tilemaps;
 using static Build;
 
 /// <summary>
-/// What each level of collection 1 holds beyond the plain parts, and the secret level; a few levels
-/// of collection 2 get hazards and zones too.
+/// What each level of collection 1 holds beyond the plain parts, and the secret level.
 /// </summary>
 internal static class LevelPieces
 {
