@@ -224,19 +224,12 @@ namespace UnityEngine
         public MinMaxGradient startColor;
         public Vector3 shapeScale = Vector3.one;
         public MinMaxCurve rateOverTime = 10f;
-        public bool isPlaying;
         public int playCount;
 
         public MainModule main => new MainModule { system = this };
         public ShapeModule shape => new ShapeModule { system = this };
         public EmissionModule emission => new EmissionModule { system = this };
 
-        public void Play()
-        {
-            isPlaying = true;
-            playCount++;
-        }
-
-        public void Stop() => isPlaying = false;
+        public void Play() => playCount++;
     }
 }

@@ -233,7 +233,6 @@ namespace UnityEngine
             copy.SetActive(source.activeSelf);
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;
-            copy.transform.localScale = source.transform.localScale;
             copies[source] = copy;
             copies[source.transform] = copy.transform;
 
@@ -265,7 +264,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField));
+                    bool serialized = (field.IsPublic && !field.IsDefined(typeof(NonSerializedAttribute))) || field.IsDefined(typeof(SerializeField));
                     if (serialized && !field.IsInitOnly)
                     {
                         field.SetValue(to, CopyValue(field.GetValue(from), copies));

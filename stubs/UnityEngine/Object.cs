@@ -240,7 +240,6 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Vector3 position
         {

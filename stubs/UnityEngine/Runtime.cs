@@ -97,9 +97,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Return,
-        Escape,
         U
     }
 
