@@ -50,9 +50,8 @@ public class MenuJobsTests
     {
         using Session session = new Session();
         session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 1)));
-        string output = session.Play(new[] { Up, new[] { "show Quit" }, Up, Press, Up, Right, new[] { "show Settings2" },
-            Up, Left, new[] { "show Settings1", "press Escape", "show MainPage" }, Up, new[] { "press Submit", "show MenuController" } }
-            .SelectMany(c => c).ToArray());
+        string output = session.Play(Cmd(new[] { Up, new[] { "show Quit" }, Up, Press, Up, Right, new[] { "show Settings2" },
+            Up, Left, new[] { "show Settings1", "press Escape", "show MainPage" }, Up, new[] { "press Submit", "show MenuController" } }));
         string[] shows = Shows(output);
 
         Assert.Contains("Quit at (0, -5) | MenuButton\n  Selected", shows[0]);
@@ -68,9 +67,8 @@ public class MenuJobsTests
     {
         using Session session = new Session();
         session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 2) + "," + Records(new[] { "FloorIsLava" }, 1, 2)));
-        string output = session.Play(new[] { Press, new[] { "show Level2", "show Level12" }, Right, new[] { "show LevelSelection" },
-            Left, Down, Right, new[] { "show SecretCount", "press Submit", "show Transition", "wait 0.6", "show FloorIsLava" } }
-            .SelectMany(c => c).ToArray());
+        string output = session.Play(Cmd(new[] { Press, new[] { "show Level2", "show Level12" }, Right, new[] { "show LevelSelection" },
+            Left, Down, Right, new[] { "show SecretCount", "press Submit", "show Transition", "wait 0.6", "show FloorIsLava" } }));
         string[] shows = Shows(output);
 
         Assert.Contains("Shell at (2, -1) | sprite ShellFinished", shows[0]);
@@ -102,12 +100,12 @@ public class MenuJobsTests
     {
         using Session session = new Session();
         session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 2), ",\"firstLaunch\":true"));
-        string output = session.Play(new[]
+        string output = session.Play(Cmd(new[]
         {
             Right, Down, Right, Down, Left, Down, Right, Down, Press, new[] { "show Settings1", "show MusicPlayer", "show SFXPlayer" },
             Down, Right, Press, Up, Up, Up, Press, Down, Press, Press, Left, Press, Press, new[] { "show Flash" }, Press,
             new[] { "show Flash", "show DeleteProgress", "press Cancel", "wait 0.1" }, Press, new[] { "show Level1" }, Right, new[] { "show" }
-        }.SelectMany(c => c).ToArray());
+        }));
         string[] shows = Shows(output);
 
         Assert.Contains("NativeName | text \"Deutsch\"", shows[0]);
@@ -135,11 +133,11 @@ public class MenuJobsTests
         string[] ids = { "BelieveInYourself", "FloorIsLava", "LaserAlarm", "TrialOfCunning", "UpsideDown", "LaunchPad", "Treasures", "Fishball" };
         using Session session = new Session();
         session.WriteSave(SaveWith(Records(ids, 2)));
-        string output = session.Play(new[]
+        string output = session.Play(Cmd(new[]
         {
             Down, Press, Right, new[] { "wait 1.8", "show Skins", "wait 3.6", "show Puffin" }, Right, new[] { "show Skins", "press Cancel", "wait 0.1" },
             Press, Down, Press, new[] { "wait 0.6", "show BelieveInYourself" }
-        }.SelectMany(c => c).ToArray());
+        }));
         string[] shows = Shows(output);
 
         Assert.Matches(@"Puffin\(Clone\) at \(6, 0\) \| velocity \([^)]*\) spin -?[1-9]", shows[0]);
@@ -160,10 +158,10 @@ public class MenuJobsTests
     {
         using Session session = new Session();
         session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 1)));
-        string output = session.Play(new[]
+        string output = session.Play(Cmd(new[]
         {
             Down, Down, Press, new[] { "show Credits" }, Right, new[] { "show Credits" }, Right, new[] { "show Credits" }, Left, new[] { "show Credits" }
-        }.SelectMany(c => c).ToArray());
+        }));
         string[] shows = Shows(output);
 
         Assert.Contains("IconLeft at (0, 1) | sprite IconCode RGBA(1, 1, 1, 1)\n", shows[0]);
@@ -183,11 +181,11 @@ public class MenuJobsTests
     {
         using Session session = new Session();
         session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 1)));
-        string output = session.Play(new[]
+        string output = session.Play(Cmd(new[]
         {
             Up, Up, Up, new[] { "press Submit", "wait 0.1", "show Controls", "wait 1.4", "show ButtonDisplay", "wait 1", "show Controls", "show SFXPlayer",
             "wait 0.8", "show Controls", "show SFXPlayer", "wait 3", "show Controls" }
-        }.SelectMany(c => c).ToArray());
+        }));
         string[] shows = Shows(output);
 
         Assert.Contains("JumpControl | sprite KeyboardJump", shows[0]);
