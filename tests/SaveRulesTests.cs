@@ -50,6 +50,24 @@ public class SaveRulesTests
     }
 
     /// <summary>
+    /// EraseData does nothing unconfirmed, keeps the file when only level data goes, and deletes it
+    /// when asked to delete everything (in-process: nothing the player reaches calls it).
+    /// </summary>
+    [Fact]
+    public void EraseDataDeletesTheFileOnlyWhenConfirmedToDeleteEverything()
+    {
+        string path = Path.GetTempFileName();
+        DataManager.dataPath = path;
+
+        DataManager.EraseData(false, true);
+        Assert.True(File.Exists(path));
+        DataManager.EraseData(true);
+        Assert.True(File.Exists(path));
+        DataManager.EraseData(true, true);
+        Assert.False(File.Exists(path));
+    }
+
+    /// <summary>
     /// Each skin's rule at its threshold and one below: pearls (perfect levels plus finished
     /// secrets) 8/32/64, secrets found 3/9/18. A locked skin shows the unknown sprite.
     /// </summary>
