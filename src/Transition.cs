@@ -36,10 +36,16 @@ public class Transition : MonoBehaviour
     }
 
     /// <summary>
-    /// The cover animation's trigger is named after the type.
+    /// The cover animation's trigger is named after the type. Does nothing while Busy, so
+    /// transitions never stack.
     /// </summary>
     public void ScheduleTransition(UnityAction action, TransitionType type)
     {
+        if (Busy)
+        {
+            return;
+        }
+
         Busy = true;
         animator.SetTrigger(type.ToString());
         StartCoroutine(RunTransition(action));
