@@ -97,6 +97,7 @@ public class FishSkinSelection : MenuPage
             {
                 previousSkin = skinIndex;
                 settingsData.fishSkinChosen = skinIndex;
+                DataManager.SaveData();
                 playerSpawner.ChangeFishSkin(skinData.fishPrefab);
             }
         }
