@@ -147,6 +147,7 @@ public static class DataManager
         {//Only erase level datas
             // Settings and achievement stats are kept; only the per-level records are dropped.
             GetData().EraseLevelData();
+            File.WriteAllText(dataPath, JsonUtility.ToJson(gameData));
         }
     }
 }

@@ -357,7 +357,7 @@ public class SettingsSelection : MonoBehaviour
         {
             deleteConfirmation = 0;
             Flash.instance.FlashScreen();
-            DataManager.GetData().EraseLevelData();
+            DataManager.EraseData(true);
         }
 
         UpdateProgressDisplay();

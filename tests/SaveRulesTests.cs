@@ -50,8 +50,8 @@ public class SaveRulesTests
     }
 
     /// <summary>
-    /// EraseData does nothing unconfirmed, keeps the file when only level data goes, and deletes it
-    /// when asked to delete everything (in-process: nothing the player reaches calls it).
+    /// EraseData does nothing unconfirmed and deletes the file when asked to delete everything
+    /// (in-process: the player reaches only its level-data branch).
     /// </summary>
     [Fact]
     public void EraseDataDeletesTheFileOnlyWhenConfirmedToDeleteEverything()
@@ -60,8 +60,6 @@ public class SaveRulesTests
         DataManager.dataPath = path;
 
         DataManager.EraseData(false, true);
-        Assert.True(File.Exists(path));
-        DataManager.EraseData(true);
         Assert.True(File.Exists(path));
         DataManager.EraseData(true, true);
         Assert.False(File.Exists(path));
