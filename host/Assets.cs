@@ -76,7 +76,7 @@ internal static class Assets
             "gradientFull", Gradient(new Color(0, 0.6f, 1)),
             "gradientEmpty", Gradient(new Color(1, 0.5f, 0)));
         GameObject particles = Obj("Particles", fish);
-        particles.Add<PlayerParticles>("particles", particles.Add<ParticleSystem>(),
+        PlayerParticles playerParticles = particles.Add<PlayerParticles>("particles", particles.Add<ParticleSystem>(),
             "minColorFull", new Color(0, 0.5f, 1), "maxColorFull", new Color(0, 0.8f, 1),
             "minColorEmpty", new Color(1, 0.4f, 0), "maxColorEmpty", new Color(1, 0.6f, 0));
 
@@ -84,6 +84,7 @@ internal static class Assets
         {
             "fishType", type, "blowPoint", blowPoint.transform, "blowParticles", blowParticles,
             "spriteRenderer", renderer, "rb", rb, "animator", animator, "playerTrail", playerTrail,
+            "playerParticles", playerParticles,
             "deathParticlesBlue", Particles("DeathParticlesBlue"), "deathParticlesOrange", Particles("DeathParticlesOrange"),
             "sfxPlayerJump", Clip("Jump"), "sfxPlayerDeath", Clip("Death"), "sfxPlayerHitWall", Clip("HitWall"),
             "ghostPrefab", GhostPrefab, "ghostSprite", Sprite(type + "Ghost"),

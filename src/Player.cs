@@ -15,6 +15,7 @@ public class Player : MonoBehaviour
     [SerializeField] private Animator animator;
     [SerializeField] private PlayerTrail playerTrail;
     [SerializeField] private PlayerTrail extraTrail;
+    [SerializeField] private PlayerParticles playerParticles;
 
     [Header("Particles")]
     [SerializeField] private GameObject deathParticlesBlue;
@@ -279,6 +280,7 @@ public class Player : MonoBehaviour
         }
 
         playerTrail.SetFishState(jumpsAllowed);
+        playerParticles.SetFishState(jumpsAllowed);
 
         if (extraTrail != null)
         {

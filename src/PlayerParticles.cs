@@ -15,8 +15,8 @@ public class PlayerParticles : MonoBehaviour
 
     private void Start()
     {
-        // MinMaxGradient is a struct, so this is a copy; the SetFishState changes edit only this
-        // copy.
+        // MinMaxGradient is a struct, so this is a copy; SetFishState writes it back through the
+        // main module.
         startColor = particles.main.startColor;
     }
 
@@ -24,5 +24,7 @@ public class PlayerParticles : MonoBehaviour
     {
         startColor.colorMin = full ? minColorFull : minColorEmpty;
         startColor.colorMax = full ? maxColorFull : maxColorEmpty;
+        ParticleSystem.MainModule main = particles.main;
+        main.startColor = startColor;
     }
 }
