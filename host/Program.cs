@@ -201,13 +201,16 @@ internal static class Program
             case AudioSource s:
                 return $"audio {s.clip?.name ?? "none"}{(s.isPlaying ? " playing" : "")} volume {s.volume:0.##}" + (s.lastOneShot != null ? $" last {s.lastOneShot.name} ({s.oneShotCount})" : "");
             case ParticleSystem p:
-                return p.playCount > 0 ? $"particles played {p.playCount}" : null;
+                string played = p.playCount > 0 ? $"particles played {p.playCount}" : null;
+                string colour = p.startColor.colorMax.Equals(default(Color)) ? null : $"particles colour {p.startColor.colorMin}-{p.startColor.colorMax}";
+                return played != null && colour != null ? played + " | " + colour : played ?? colour;
             case Rigidbody2D b:
                 return b.velocity != Vector2.zero || b.angularVelocity != 0 ? $"velocity {b.velocity} spin {b.angularVelocity:0.#}" : null;
             case Camera c:
                 return "camera " + c.backgroundColor;
             case CinemachineVirtualCamera v:
-                return $"vcam priority {v.Priority} follows {v.Follow?.name ?? "none"}" + Off(v.enabled);
+                float gain = v.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>()?.m_AmplitudeGain ?? 0;
+                return $"vcam priority {v.Priority} follows {v.Follow?.name ?? "none"}" + (gain > 0 ? $" shake {gain:0.##}" : "") + Off(v.enabled);
             case MonoBehaviour m:
                 return m.GetType().Name + Off(m.enabled);
             default:
