@@ -51,7 +51,11 @@ namespace UnityEngine.Events
             }
             foreach (UnityAction listener in listeners.ToArray())
             {
-                listener();
+                // A listener on a destroyed object is skipped.
+                if (!(listener.Target is Object target) || target)
+                {
+                    listener();
+                }
             }
         }
     }
