@@ -158,6 +158,7 @@ namespace UnityEngine
 
     /// <summary>
     /// A fixed list of resolutions, the largest the monitor's; SetResolution sets the window.
+    /// The current resolution is the screen's in fullscreen, the monitor's when windowed.
     /// </summary>
     public static class Screen
     {
@@ -168,7 +169,7 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080 }
         };
 
-        public static Resolution currentResolution => resolutions[resolutions.Length - 1];
+        public static Resolution currentResolution => fullScreen ? new Resolution { width = width, height = height } : resolutions[resolutions.Length - 1];
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
