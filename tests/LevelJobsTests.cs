@@ -102,19 +102,26 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void ImmortalPlayerSurvivesTheSpikeButNotThePitOrTheThirdOption()
+    public void ImmortalPlayerSurvivesTheSpikeButNotThePitOrTheThirdOptionAndDeathsShakeOnlyWithScreenshakeOn()
     {
         using Session session = Start(",\"immortality\":true");
-        string output = session.Play(Open(2, "enter Spike", "wait 0.1", "show PlayerSpawner", "enter Pit", "wait 0.1",
-            "press Jump", "enter OutOfBounds", "wait 0.1", "show PlayerSpawner"));
+        string output = session.Play(Open(2, "enter Spike", "wait 0.1", "show PlayerSpawner", "show Cameras", "enter Pit", "wait 0.1",
+            "show Cameras", "press Jump", "enter OutOfBounds", "wait 0.1", "show PlayerSpawner"));
         string spike = After(output, "enter Spike", "enter Pit");
 
         Assert.DoesNotContain("DeathParticles", spike);
+        Assert.DoesNotContain(" shake ", spike);
+        Assert.Contains(" shake ", Session.Shown(After(output, "enter Pit", "press Jump"), "Camera0"));
         Assert.DoesNotContain("achievement:", spike);
         Assert.Contains("Player unlocked a new achievement: PitLover\nSteam stats stored, achievements set: bf_achievement_14\nPlayer unlocked a new achievement: SushiRoll", output);
         Assert.Contains("achievement: Lawbreaker", After(output, "enter OutOfBounds"));
         Assert.Contains("DeathParticlesBlue(Clone)", After(output, "wait 0.1"));
         Assert.Contains("DeathParticlesOrange(Clone)", After(output, "wait 0.1"));
+
+        using Session still = Start(",\"screenshakeEnabled\":false");
+        string calm = still.Play(Open(2, "enter Spike", "wait 0.1", "show Cameras"));
+        Assert.Contains("achievement: SushiRoll", calm);
+        Assert.DoesNotContain(" shake ", calm);
     }
 
     [Fact]
@@ -194,12 +201,14 @@ public class LevelJobsTests
         using Session session = Start();
         string output = session.Play(Open(7, "enter Coin1", "enter Coin2", "enter Coin3", "wait 1.5",
             "enter Basket", "enter ResetZone", "show Basket", "enter OpenZone", "enter Basket", "enter OpenZone", "enter Basket",
-            "enter OpenZone", "enter Basket", "wait 1.5", "hit DemoWall1 3", "show DemoWall1", "hit DemoWall1 5", "show DemoWall1", "enter Exit",
+            "enter OpenZone", "enter Basket", "wait 1.5", "show SFXPlayer", "press Restart", "show SFXPlayer", "hit DemoWall1 3", "show DemoWall1", "hit DemoWall1 5", "show DemoWall1", "enter Exit",
             "wait 1.5", "enter Sip1", "hit SipCount 1", "show SipCount", "enter Sip2", "enter Sip3", "enter Sip1", "hit SipCount 1"));
 
         Assert.Equal(4, Count(output, "Level Finished"));
         Assert.Contains("text \"0\"", Session.Shown(After(output, "enter ResetZone"), "Score"));
         Assert.Contains("achievement: SportsEnthusiast", output);
+        MatchCollection sounds = Regex.Matches(After(output, "enter Basket", "hit DemoWall1 3"), @"last (\w+) \((\d+)\)");
+        Assert.Equal($"Death {int.Parse(sounds[0].Groups[2].Value) + 1}", sounds[1].Groups[1].Value + " " + sounds[1].Groups[2].Value);
         Assert.Contains("DemoWall1 at (3, 1) | collider | TilemapRenderer |", After(output, "hit DemoWall1 3"));
         Assert.Contains("collider (off) | TilemapRenderer (off)", Session.Shown(output, "DemoWall1"));
         Assert.Contains("achievement: Demolisher", output);
@@ -229,7 +238,7 @@ public class LevelJobsTests
     public void FirstLevelDressingEachDoesItsThingAndUKeyHidesTheUI()
     {
         using Session session = Start("", ",\"levelDatas\":[{\"levelID\":\"BelieveInYourself\",\"levelState\":2}]");
-        string output = session.Play(Open(1, "show", "key U", "press Jump", "show"));
+        string output = session.Play(Open(1, "show", "key U", "press Jump", "show", "wait 1", "show Particles"));
 
         Assert.Contains("Ignore these Warnings", output);
         Assert.Contains("animator Stretch Big", Session.Shown(output, "Bubble"));
@@ -242,6 +251,8 @@ public class LevelJobsTests
         Assert.Contains("particles played 1 | sprite TutorialEmpty RGBA(1, 1, 1, 1) | animator Jump", Session.Shown(output, "TutorialFish"));
         Assert.Contains("sprite AquariumPerfect", Session.Shown(output, "LevelState"));
         Assert.Contains("trail RGBA(1, 0.5, 0, 1)", Session.Shown(output, "Trail"));
+        Assert.Contains("particles colour RGBA(1, 0.4, 0, 1)-RGBA(1, 0.6, 0, 1)", Session.Shown(output.Remove(output.IndexOf("> wait 1\n")), "Particles"));
+        Assert.Contains("particles colour RGBA(0, 0.5, 1, 1)-RGBA(0, 0.8, 1, 1)", Session.Shown(output, "Particles"));
         Assert.DoesNotContain("JumpsLeft", After(output, "key U"));
     }
 }

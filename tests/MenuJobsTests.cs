@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using static Rules;
 
@@ -98,15 +99,16 @@ public class MenuJobsTests
     public void SettingsChangeLanguageVolumesVideoAndTogglesAndDeleteProgressErasesAfterItsStepsWithAFlash()
     {
         using Session session = new Session();
-        session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 2), ",\"firstLaunch\":true"));
+        session.WriteSave(SaveWith(Records(new[] { "BelieveInYourself" }, 2), ",\"firstLaunch\":true,\"screenWidth\":1280,\"screenHeight\":720"));
         string output = session.Play(Cmd(new[]
         {
-            Right, Down, Right, Down, Left, Down, Right, Down, Press, new[] { "show Settings1", "show MusicPlayer", "show SFXPlayer" },
+            new[] { "show Settings1" }, Right, Down, Right, Down, Left, Down, Right, Down, Press, new[] { "show Settings1", "show MusicPlayer", "show SFXPlayer" },
             Down, Right, Press, Up, Up, Up, Press, Down, Press, Press, Left, Press, Press, new[] { "show Flash" }, Press,
             new[] { "show Flash", "show DeleteProgress", "press Cancel", "wait 0.1" }, Press, new[] { "show Level1" }, Right, new[] { "show" }
         }));
-        string[] shows = Shows(output);
+        string[] shows = Shows(output).Skip(1).ToArray();
 
+        Assert.Contains("Value at (0, -3) | text \"1280/720\"", Shows(output)[0]);
         Assert.Contains("NativeName | text \"Deutsch\"", shows[0]);
         Assert.Contains("EnglishName | text \"(German)\"", shows[0]);
         Assert.Contains("Value at (0, -1) | text \"0.25\"", shows[0]);
@@ -124,6 +126,7 @@ public class MenuJobsTests
         Assert.Contains("SecretCount | text \"Geheimnisse 0/0\"", shows[7]);
         Assert.Contains("\"musicVolume\":0.25,\"sfxVolume\":0.45,\"fullscreen\":false,\"screenWidth\":1600,\"screenHeight\":900", session.Save);
         Assert.Contains("\"firstLaunch\":false,\"allLevelsUnlocked\":true,\"immortality\":true", session.Save);
+        Assert.Contains("\"levelDatas\":[]", session.Save);
     }
 
     [Fact]
@@ -150,6 +153,7 @@ public class MenuJobsTests
         Assert.Contains("FishPreview | sprite UnknownSkin", shows[2]);
         Assert.Contains("Puffin(Clone)", shows[2]);
         Assert.Contains("Puffin(Clone)", shows[3]);
+        Assert.Contains("\"fishSkinChosen\":1", session.Save);
     }
 
     [Fact]
