@@ -125,12 +125,12 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void ExitWithinTheJumpsShowsTheToiletFishEarnsLavaKingSavesAPerfectAndGoesOn()
+    public void ExitWithinTheJumpsShowsTheToiletFishEarnsLavaKingSavesAPerfectAndGoesOnOnceEvenWithNextPressed()
     {
         using Session session = Start();
-        string output = session.Play(Open(2, "press Jump", "wait 0.3", "enter Exit", "show Exit", "show SFXPlayer", "wait 1.5", "show LaserAlarm"));
+        string output = session.Play(Open(2, "press Jump", "wait 0.3", "enter Exit", "show Exit", "show SFXPlayer", "press Next", "wait 2", "show LaserAlarm"));
 
-        string exit = After(output, "enter Exit", "wait 1.5");
+        string exit = After(output, "enter Exit", "press Next");
 
         Assert.Contains("sprite ToiletFly RGBA(1, 1, 1, 1)", Session.Shown(exit, "ToiletFish"));
         Assert.DoesNotContain("(off)", Session.Shown(exit, "ToiletFish"));
@@ -138,6 +138,7 @@ public class LevelJobsTests
         Assert.Contains("last LevelPearl", Session.Shown(exit, "SFXPlayer"));
         Assert.Contains("achievement: LavaKing", output);
         Assert.Contains("LaserAlarm(Clone) | Level", output);
+        Assert.DoesNotContain("TrialOfCunning(Clone)", output);
         Assert.Contains("{\"levelState\":2,\"secretState\":0,\"levelID\":\"FloorIsLava\"}", session.Save);
         Assert.Contains("\"toiletFlushes\":1", session.Save);
     }
