@@ -224,6 +224,11 @@ public class AchievementManager : MonoBehaviour
         {
             SetAchievement(AchievementName.SewerDweller);
         }
+
+        if (LevelsFinished >= 30)
+        {
+            SetAchievement(AchievementName.Menace);
+        }
     }
 
     /// <summary>
@@ -235,7 +240,7 @@ public class AchievementManager : MonoBehaviour
         // LevelsFinished counts from loaded data plus this session's completions.
         if (LevelsFinished >= 30)
         {
-            SetAchievement(AchievementName.SewerDweller);
+            SetAchievement(AchievementName.Menace);
         }
 
         // Only this handler pushes the whole achievement list to Steam. The others rely on

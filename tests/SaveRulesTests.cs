@@ -98,7 +98,8 @@ public class SaveRulesTests
 
     /// <summary>
     /// Achievements restored at launch from the save, at their thresholds and one below:
-    /// 15 perfect levels, 5 finished secrets, 35 flushes, 4 unlocked skins (32 pearls, 3 secrets).
+    /// 15 perfect levels, 5 finished secrets, 35 flushes, 4 unlocked skins (32 pearls, 3 secrets),
+    /// 30 finished levels.
     /// </summary>
     [Theory]
     [InlineData(14, 0, 0, "Strategist", false)]
@@ -109,6 +110,8 @@ public class SaveRulesTests
     [InlineData(0, 0, 35, "SewerDweller", true)]
     [InlineData(28, 3, 0, "AquariumOwner", false)]
     [InlineData(29, 3, 0, "AquariumOwner", true)]
+    [InlineData(29, 0, 0, "Menace", false)]
+    [InlineData(30, 0, 0, "Menace", true)]
     public void AchievementsAreRestoredFromTheSaveAtTheirThresholds(int perfect, int secretsFinished, int flushes, string achievement, bool unlocked)
     {
         using Session session = new Session();
@@ -121,17 +124,19 @@ public class SaveRulesTests
 
     /// <summary>
     /// Strategist, restored at launch, is met again by a new perfect level and synced on the return
-    /// to the menu, and is logged once.
+    /// to the menu, and is logged once; that level, the 30th finished, unlocks Menace.
     /// </summary>
     [Fact]
     public void AnAchievementUnlockIsLoggedOnce()
     {
         using Session session = new Session();
-        session.WriteSave(SaveWith(Records("P", 15, 2)));
+        session.WriteSave(SaveWith(Records("P", 29, 2)));
 
         string output = session.Play(Cmd(ToLevel(1), "enter Exit", "wait 3", "press Escape", "wait 2"));
 
         Assert.Contains("\"levelState\":2,\"secretState\":0,\"levelID\":\"BelieveInYourself\"", session.Save);
         Assert.Single(Regex.Matches(output, "new achievement: Strategist"));
+        Assert.Single(Regex.Matches(output, "new achievement: Menace"));
+        Assert.DoesNotContain("SewerDweller", output);
     }
 }
