@@ -34,9 +34,7 @@ public class FishSkinSelection : MenuPage
         fishSkins = FishSkins.instance;
 
         skinCount = fishSkins.SkinCount;
-        // The upper bound is skinCount, not skinCount - 1, so a saved value equal to the count is
-        // let through.
-        skinIndex = Mathf.Clamp(settingsData.fishSkinChosen, 0, skinCount);
+        skinIndex = Mathf.Clamp(settingsData.fishSkinChosen, 0, skinCount - 1);
         // Matching previousSkin to the saved index keeps the spawner from being told to respawn on
         // the first display.
         previousSkin = skinIndex;
