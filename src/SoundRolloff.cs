@@ -58,9 +58,8 @@ public class SoundRolloff : MonoBehaviour
             }
             else
             {
-                // Divides by the max distance, not the range: with 49 and 225, at 137 volume is 1
-                // - 88/225 ≈ 0.61, not 0.5.
-                float relativeVolume = 1f - (squareDistance - minSquareDistance) / maxSquareDistance;
+                // Fades over the range: with 49 and 225, at 137 volume is 1 - 88/176 = 0.5.
+                float relativeVolume = 1f - (squareDistance - minSquareDistance) / (maxSquareDistance - minSquareDistance);
                 relativeVolume = Mathf.Clamp(relativeVolume, 0f, 1f);
 
                 source.volume = maxVolume * relativeVolume;

@@ -246,7 +246,7 @@ public class LevelJobsTests
         Assert.Contains("sprite Backdrop RGBA(0.8, 0.9, 1, 1)", Session.Shown(output, "Backdrop"));
         Assert.Contains(" rotated ", Session.Shown(output, "Propeller"));
         Assert.Contains(" rotated 15 ", Session.Shown(output, "Sign"));
-        Assert.Contains("audio Waterfall playing volume 0.39", Session.Shown(output, "Waterfall"));
+        Assert.Contains("audio Waterfall playing volume 0.36", Session.Shown(output, "Waterfall"));
         Assert.Contains("audio Radio playing volume 0.2", Session.Shown(output, "Radio"));
         Assert.Contains("animator Horizontal", Session.Shown(output, "Current"));
         Assert.Contains("particles played 1 | sprite TutorialEmpty RGBA(1, 1, 1, 1) | animator Jump", Session.Shown(output, "TutorialFish"));
