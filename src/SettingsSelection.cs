@@ -106,10 +106,10 @@ public class SettingsSelection : MonoBehaviour
             width = resolution.width,
             height = resolution.height
         }).Distinct().ToList();
-        // resolutionIndex still starts at 0, so the first Next/Previous press jumps to list entry
-        // 1 or the last entry, not next to the current resolution.
+        // The first Next/Previous press moves next to the current resolution.
         currentResolution = Screen.currentResolution;
         chosenResolution = currentResolution;
+        resolutionIndex = resolutions.FindIndex(resolution => resolution.width == currentResolution.width && resolution.height == currentResolution.height);
         fullscreen = Screen.fullScreen;
         immortality = Data.immortality;
         screenshakeEnabled = Data.screenshakeEnabled;
