@@ -106,9 +106,9 @@ public class SettingsSelection : MonoBehaviour
             width = resolution.width,
             height = resolution.height
         }).Distinct().ToList();
-        // The first Next/Previous press moves next to the current resolution.
         currentResolution = Screen.currentResolution;
         chosenResolution = currentResolution;
+        // The first Next/Previous press moves next to the current resolution.
         resolutionIndex = resolutions.FindIndex(resolution => resolution.width == currentResolution.width && resolution.height == currentResolution.height);
         fullscreen = Screen.fullScreen;
         immortality = Data.immortality;
