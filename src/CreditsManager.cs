@@ -21,7 +21,7 @@ public class CreditsManager : MonoBehaviour
         creditsPerPage = creditDisplays.Count;
         // Rounds up so a partial last page still counts. For example, 7 credits on 3 displays
         // gives 3 pages. No displays divides by zero.
-        pagesCount = Mathf.CeilToInt((float)creditDatas.Count / (float)creditsPerPage);
+        pagesCount = Mathf.CeilToInt((float)creditDatas.Count / creditsPerPage);
 
         dataCount = creditDatas.Count;
 
