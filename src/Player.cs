@@ -341,7 +341,7 @@ public class Player : MonoBehaviour
             sfxPlayer.PlaySFX(true, sfxPlayerDeath);
 
             // Blue when a jump was still available, orange otherwise.
-            GameObject deathParticles = Instantiate(jumpsAllowed ? deathParticlesBlue : deathParticlesOrange, transform.position, deathParticlesOrange.transform.rotation, null).gameObject;
+            GameObject deathParticles = Instantiate(jumpsAllowed ? deathParticlesBlue : deathParticlesOrange, transform.position, deathParticlesOrange.transform.rotation, null);
             deathParticles.transform.parent = transform.parent;
             Destroy(deathParticles, 5.0f);
 
