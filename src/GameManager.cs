@@ -77,8 +77,7 @@ public class GameManager : MonoBehaviour
     public void OnSecretFound(GameObject secretLevel)
     {
         levelNavigation.SecretLevel = secretLevel;
-        UnityAction action = levelNavigation.LoadSecretLevel;
-        transitionCoroutine = StartCoroutine(TransitionDelay(action));
+        transitionCoroutine = StartCoroutine(TransitionDelay(levelNavigation.LoadSecretLevel));
     }
 
     public void OnPlayerDied() => OnLevelRestart.Invoke();

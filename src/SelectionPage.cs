@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.SceneManagement;
-using UnityEngine.Events;
 using I2.Loc;
 using System.Collections.Generic;
 
@@ -75,9 +74,7 @@ public class SelectionPage : MenuPage
             levelSequence.LevelIndex = index - 1;
             levelSequence.LevelSelected = true;
 
-            UnityAction action = LoadGameScene;
-
-            transition.ScheduleTransition(action, TransitionType.Next);
+            transition.ScheduleTransition(LoadGameScene, TransitionType.Next);
         }
     }
 
