@@ -19,31 +19,31 @@ public class ZoneAnimation : MonoBehaviour
     private void StartAnimationLoop()
     {
         // Types without a case stay at the sentinel and only log a warning.
-        string animationType = "Default";
-        switch (this.animationType)
+        string animationTrigger = "Default";
+        switch (animationType)
         {
             case (ZoneAnimationType.Horizontal):
-                animationType = "Horizontal";
+                animationTrigger = "Horizontal";
                 break;
             case (ZoneAnimationType.Vertical):
-                animationType = "Vertical";
+                animationTrigger = "Vertical";
                 break;
             case (ZoneAnimationType.HorizontalMild):
-                animationType = "HorizontalMild";
+                animationTrigger = "HorizontalMild";
                 break;
             case (ZoneAnimationType.VerticalMild):
-                animationType = "VerticalMild";
+                animationTrigger = "VerticalMild";
                 break;
         }
 
-        if (animationType == "Default")
+        if (animationTrigger == "Default")
         {
             Debug.LogWarning("No zone animation type selected for " + name + "!");
             return;
         }
         
         // The trigger name must match a trigger in the animator exactly.
-        animator.SetTrigger(animationType);
+        animator.SetTrigger(animationTrigger);
     }
 }
 
