@@ -4,8 +4,8 @@ public static class Utility
 {
     public static string SecondsToTimeString(float time)
     {
-        int minutes = Mathf.FloorToInt(Mathf.RoundToInt(time) / 60f);
         // Minutes come from the rounded time, so 59.6 shows as 01:00.
+        int minutes = Mathf.FloorToInt(Mathf.RoundToInt(time) / 60f);
         int seconds = Mathf.RoundToInt(time - minutes * 60);
 
         return string.Format("{0:00}:{1:00}", minutes, seconds);
